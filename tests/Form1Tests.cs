@@ -38,6 +38,7 @@ namespace GGCsummaries.Tests
 		{
 			WithGrid((grid, view) =>
 			{
+				Assert.Equal(new Size(768, 518), grid.FindForm().ClientSize);
 				Assert.True(grid.Visible);
 				Assert.Equal("AAs", grid.Controls.OfType<Label>().Single(label => label.Visible).Text);
 				Assert.Equal(125, view.Rows.Count);
