@@ -201,8 +201,6 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
 			this.grid.Rows.Clear();
 			this.grid.Columns.Clear();
 			this.grid.AllowUserToAddRows = this.TableDescriptor.AllowNew;
-			if (this.dataSource == null)
-				return;
 
 			// A copy of the caller's rows, so the expression columns leave its DataTable unchanged.
 			DataTable table = ((DataView)this.dataSource).ToTable();
