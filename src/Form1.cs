@@ -200,7 +200,6 @@ namespace GGCsummaries
 				    // Columns 4 and 5 are taken to hold TechnicalStatus and IOMSupportLink; adding
 				    // or moving a column shifts these numbers.
 				    int colindex = e.TableCellIdentity.CellPos.ColumnNumber;
-				    int rowindex = e.TableCellIdentity.RowIndex;
 			
 					// TechnicalStatus column 
 					if(colindex == 4)
@@ -281,7 +280,6 @@ namespace GGCsummaries
 					|| e.TableCellIdentity.TableCellType == GridTableCellType.GroupBottomRemainingCell)
 				{
 					int colindex = e.TableCellIdentity.CellPos.ColumnNumber;
-					int rowindex = e.TableCellIdentity.RowIndex;
 					
 					// TechnicalStatus column
 					if(colindex == 4)

@@ -137,7 +137,6 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
 	{
 		public GridTableCellType TableCellType;
 		public CellPos CellPos;
-		public int RowIndex;
 		public DisplayElement DisplayElement;
 	}
 
@@ -247,7 +246,6 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
 				{
 					TableCellType = type == GridTableCellType.GroupBottomTableCell && i < indent ? GridTableCellType.GroupBottomRemainingCell : type,
 					CellPos = new CellPos { ColumnNumber = i + 1 },
-					RowIndex = index,
 					DisplayElement = element
 				};
 				if (this.QueryCellStyleInfo != null)
